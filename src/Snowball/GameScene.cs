@@ -73,7 +73,7 @@ namespace Snowball
                 int y = i / _level.Width;
 
                 Rectangle r = new Rectangle(x * _fieldSize, y * _fieldSize - os, _fieldSize, _fieldSize);
-                spriteBatch.Draw(_tiles.Texture, destinationRectangle: r, sourceRectangle: _tiles.RectAt(_level.Fields[i]));
+                spriteBatch.Draw(_tiles.Texture, r, _tiles.RectAt(_level.Fields[i]), Color.White);
             }
 
             spriteBatch.End();
@@ -98,8 +98,8 @@ namespace Snowball
             // slice of the texture, and the destination keeps it horizontally centred.
             int healthWidth = (int)(temp.Width * health.HealthRatio);
             spriteBatch.Draw(Resources.FindResource<Texture2D>(Data.Game.Images.Bar_Health),
-                destinationRectangle: new Rectangle((Renderer.Size.Width - healthWidth) / 2, 40, healthWidth, temp.Height),
-                sourceRectangle: new Rectangle((temp.Width - healthWidth) / 2, 0, healthWidth, temp.Height));
+                new Rectangle((Renderer.Size.Width - healthWidth) / 2, 40, healthWidth, temp.Height),
+                new Rectangle((temp.Width - healthWidth) / 2, 0, healthWidth, temp.Height), Color.White);
 
             spriteBatch.End();
 
@@ -409,7 +409,7 @@ namespace Snowball
             container.Frame = new Rectangle(0, -Renderer.Size.Height, Renderer.Size.Width, Renderer.Size.Height);
             _guiManager.Root.AddChild(container);
             // The overlay slides down from above the screen to y = 0 over half a second.
-            _tweens.Tween(0.5, 1.0, Easing.Linear, v =>
+            _tweens.Tween(0.5, 1, Easing.Linear, v =>
                 container.Frame = new Rectangle(0, (int)(-Renderer.Size.Height * (1.0 - v)), Renderer.Size.Width, Renderer.Size.Height));
 
 
@@ -485,7 +485,7 @@ namespace Snowball
             container.BackgroundColor = new Color(0.0f, 0.0f, 0.0f, 0.5f);
             container.Frame = new Rectangle(0, -Renderer.Size.Height, Renderer.Size.Width, Renderer.Size.Height);
             _guiManager.Root.AddChild(container);
-            _tweens.Tween(0.5, 1.0, Easing.Linear, v =>
+            _tweens.Tween(0.5, 1, Easing.Linear, v =>
                 container.Frame = new Rectangle(0, (int)(-Renderer.Size.Height * (1.0 - v)), Renderer.Size.Width, Renderer.Size.Height));
 
             Container buttonsContainer = new Container();

@@ -5,8 +5,6 @@ using Raldavan.Game.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using System.Collections.Generic;
-using Data.Common;
-using Data.LevelSelect;
 using Microsoft.Xna.Framework;
 
 namespace Snowball

@@ -5,8 +5,6 @@ using Raldavan.Game.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using System.Collections.Generic;
-using Data.Common;
-using Data.Main;
 using Microsoft.Xna.Framework;
 
 namespace Snowball
@@ -34,7 +32,7 @@ namespace Snowball
             spriteBatch.Begin();
 
             spriteBatch.Draw( Resources.FindResource<Texture2D>( Data.Main.Images.Background ),
-                              Vector2.Zero );
+                              Vector2.Zero, Color.White );
 
             spriteBatch.End();
 

@@ -43,11 +43,11 @@ namespace Raldavan.Game
             // the switch cannot be seen.
             if (_durationTween.Position <= 0.5)
             {
-                spriteBatch.Draw(FromSceneRenderTarget, Vector2.Zero);
+                spriteBatch.Draw(FromSceneRenderTarget, Vector2.Zero, Color.White);
             }
             else
             {
-                spriteBatch.Draw(ToSceneRenderTarget, Vector2.Zero);
+                spriteBatch.Draw(ToSceneRenderTarget, Vector2.Zero, Color.White);
             }
             // The overlay alpha rises from 0 to 1 and back to 0; for example positions 0.25, 0.5
             // and 0.75 give 0.5, 1 and 0.5.

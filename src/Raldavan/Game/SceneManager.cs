@@ -242,7 +242,7 @@ namespace Raldavan.Game
 
             spriteBatch.Begin();
             // The scene buffer is stretched into the frame computed for the window viewport.
-            spriteBatch.Draw(RenderTarget, destinationRectangle: _currentSceneFrame);
+            spriteBatch.Draw(RenderTarget, _currentSceneFrame, Color.White);
             spriteBatch.End();
         }
 

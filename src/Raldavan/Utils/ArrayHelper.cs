@@ -53,5 +53,16 @@ namespace Raldavan.Utils
                 array[i] = value;
             }
         }
+
+        /// <summary>
+        /// Tells whether the array holds the specified value.
+        /// </summary>
+        /// <typeparam name="T">the value type.</typeparam>
+        /// <param name="array">the array.</param>
+        /// <param name="value">the value.</param>
+        public static bool Contains<T>(T[] array, T value)
+        {
+            return System.Array.IndexOf(array, value) >= 0;
+        }
     }
 }

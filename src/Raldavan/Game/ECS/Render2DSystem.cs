@@ -21,10 +21,10 @@ namespace Raldavan.Game.ECS
                 var transform = e.Find<Transform2DComponent>();
                 // The origin is given in pixels of the whole image, not of SourceRect, so
                 // sprite-sheet frames pivot relative to the full texture.
-                spriteBatch.Draw(render.Image, transform.Location, null, render.SourceRect, 
+                spriteBatch.Draw(render.Image, transform.Location, render.SourceRect, Color.White,
+                    transform.Rotation,
                     new Vector2(transform.Origin.X * render.Image.Width, transform.Origin.Y * render.Image.Height), 
-                    transform.Rotation, transform.Scale, null,
-                    SpriteEffects.None, transform.Layer);
+                    transform.Scale, SpriteEffects.None, transform.Layer);
             }
             spriteBatch.End();
         }

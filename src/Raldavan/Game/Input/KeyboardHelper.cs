@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework.Input;
 using Raldavan.Game.Utils;
+using Raldavan.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

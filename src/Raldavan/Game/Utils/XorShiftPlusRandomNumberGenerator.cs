@@ -16,6 +16,14 @@ namespace Raldavan.Game.Utils
 		private ulong[] _state;
 
 		/// <summary>
+		/// Seeds from the clock, as NativeRandomNumberGenerator does; SetRandseed repeats a sequence.
+		/// </summary>
+		public XorShiftPlusRandomNumberGenerator()
+			: this((ulong)System.DateTime.Now.Ticks, (ulong)System.Environment.TickCount64)
+		{
+		}
+
+		/// <summary>
 		/// Инииализирует генератор 128-битным сидом.
 		/// </summary>
 		public XorShiftPlusRandomNumberGenerator(ulong randseed1, ulong randseed2)
