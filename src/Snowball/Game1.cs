@@ -22,9 +22,9 @@ namespace Snowball {
         protected override void Update(GameTime gameTime) {
             base.Update(gameTime);
 
-            // Flips the mode once each time IsPressed reports true; the same call switches full
-            // screen on and off.
-            if (Raldavan.Game.Input.KeyboardHelper.IsPressed(Microsoft.Xna.Framework.Input.Keys.F)) {
+            // IsClicked is true only in the frame the key goes down, so one press flips the mode
+            // once; the same call switches full screen on and off.
+            if (Raldavan.Game.Input.KeyboardHelper.IsClicked(Microsoft.Xna.Framework.Input.Keys.F)) {
                 Graphics.IsFullScreen = !Graphics.IsFullScreen;
                 Graphics.ApplyChanges();
             }

@@ -48,6 +48,7 @@ namespace Snowball
             iv.LoadImage( Images.FindImage( Data.Main.Images.Title ) );
             // The title is centred horizontally, 200 units from the top of the scene.
             iv.CenterFrame( new Vector2( Renderer.Size.Width / 2, 200 ));
+            _guiManager.Root.AddChild( iv );
 
             //Author
             Label l = new Label();
@@ -59,7 +60,6 @@ namespace Snowball
             l.HorizontalAlignment = ETextAlignment.Center;
             // The author line spans the full width of the bottom 100 units.
             l.Frame = new Rectangle(0, Renderer.Size.Height- 100, Renderer.Size.Width, 100);
-            _guiManager.Root.AddChild( l );
 
             //Menu
             _menu = new List<Button>();
@@ -98,8 +98,11 @@ namespace Snowball
             serious.Label.TextColor = Microsoft.Xna.Framework.Color.Brown;
             serious.Tag = ELevelDifficulty.Serious;
 
+            menu.AddChild(serious);
+
             TextButton nomistake = (TextButton)new TextButton().LoadImages(nt, st);
-            nomistake.CenterFrame( new Vector2( nomistake.Frame.Width / 2, easy.Frame.Height + nomistake.Frame.Height / 2) );
+            // The third slot, below the second.
+            nomistake.CenterFrame( new Vector2( nomistake.Frame.Width / 2, easy.Frame.Height + serious.Frame.Height + nomistake.Frame.Height / 2) );
             nomistake.Label.HorizontalAlignment = ETextAlignment.Center;
             nomistake.Label.VerticalAlignment = ETextAlignment.Center;
             nomistake.Label.Font = Resources.FindResource<SpriteFont>( Data.Common.Fonts.Normal );
@@ -112,9 +115,13 @@ namespace Snowball
             // Only buttons that are also added to _menu take part in keyboard navigation, and the
             // order of _menu is the Up/Down order.
             _guiManager.Root.AddChild(menu);
+            // The author line is added after the menu, whose third button covers the bottom
+            // 100 units, so it is drawn on top of it.
+            _guiManager.Root.AddChild( l );
 
             //Add buttons to list
             _menu.Add(easy);
+            _menu.Add(serious);
             _menu.Add(nomistake);
         }
 
