@@ -34,9 +34,8 @@ namespace Raldavan.Game
         public static Rectangle Inflate(this Rectangle obj, float percentage)
         {
             var ret = new Rectangle(obj.X, obj.Y, obj.Width, obj.Height);
-            // The amounts are scaled from X and Y, the position, not from Width and Height, so a
-            // rectangle at the origin never grows.
-            ret.Inflate(obj.X * percentage, obj.Y * percentage);
+            // Each side grows by that share of the size: 10% of a 100x100 rectangle adds 10 a side.
+            ret.Inflate(obj.Width * percentage, obj.Height * percentage);
             return ret;
         }
     }

@@ -66,8 +66,8 @@ namespace Raldavan.Game
                     var prevRenderTarget = RenderTarget;
                     var prevScene = CurrentScene;
 
-                    // The covered scene is stacked without UnLoad, yet Pop calls Load on it again,
-                    // which SceneTemplate rejects unless it was unloaded.
+                    // The covered scene is stacked and unloaded (here, or by the transition when it
+                    // finishes), since Pop calls Load on it again.
                     _stack.Push(new SceneStackItem(CurrentScene, RenderTarget));
                     scene.Load(this);
 
@@ -75,6 +75,7 @@ namespace Raldavan.Game
 
                     if (transition == null)
                     {
+                        prevScene.UnLoad();
                         SetCurrentScene(scene, RenderTarget);
                     }
                     else

@@ -19,11 +19,11 @@ namespace Raldavan.Game.ECS
             {
                 var render = e.Find<Render2DComponent>();
                 var transform = e.Find<Transform2DComponent>();
-                // The origin is given in pixels of the whole image, not of SourceRect, so
-                // sprite-sheet frames pivot relative to the full texture.
+                // The origin is a fraction of SourceRect, in whose pixels SpriteBatch takes it, so
+                // an atlas cell pivots on itself.
                 spriteBatch.Draw(render.Image, transform.Location, render.SourceRect, Color.White,
                     transform.Rotation,
-                    new Vector2(transform.Origin.X * render.Image.Width, transform.Origin.Y * render.Image.Height), 
+                    new Vector2(transform.Origin.X * render.SourceRect.Width, transform.Origin.Y * render.SourceRect.Height),
                     transform.Scale, SpriteEffects.None, transform.Layer);
             }
             spriteBatch.End();
