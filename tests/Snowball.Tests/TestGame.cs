@@ -41,6 +41,41 @@ namespace Snowball.Tests
             Draw(time);
         }
 
+        /// <summary>
+        /// MonoGame's Dispose drops its OpenAL controller but leaves the sound system marked as
+        /// initialized, so the next game in this process could not play: mark it not initialized.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            var state = typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
+            state.SetValue(null, Enum.ToObject(state.FieldType, 0));
+        }
+
+        /// <summary>Steps until the condition holds, at most for the given game time.</summary>
+        public void StepUntil(Func<bool> condition, double seconds = 0.1, double limit = 120)
+        {
+            for (double t = 0; !condition(); t += seconds)
+            {
+                Xunit.Assert.True(t < limit, "The condition did not come true in time.");
+                Step(seconds);
+            }
+        }
+
+        /// <summary>From the title: chooses the difficulty and starts the level selected for it.</summary>
+        public GameScene StartLevel(ELevelDifficulty difficulty = ELevelDifficulty.Easy)
+        {
+            for (int i = 0; i < (int)difficulty; i++)
+            {
+                Press(Keys.Down);
+            }
+            Press(Keys.Enter);
+            Settle();
+            Press(Keys.Enter);
+            Settle();
+            return (GameScene)Scenes.CurrentScene;
+        }
+
         /// <summary>Steps until a queued scene change and its transition are done.</summary>
         public void Settle()
         {
