@@ -98,6 +98,14 @@ namespace Snowball.Tests
             Step();
         }
 
+        /// <summary>A touch at a point of the window, through MonoGame's own touch panel.</summary>
+        public static void Touch(int id, Microsoft.Xna.Framework.Input.Touch.TouchLocationState state, Vector2 position)
+        {
+            typeof(Microsoft.Xna.Framework.Input.Touch.TouchPanel)
+                .GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Static, new[] { typeof(int), state.GetType(), typeof(Vector2) })
+                .Invoke(null, new object[] { id, state, position });
+        }
+
         public void Hold(Keys key) { HeldKeys.Add(key); }
 
         public void Release(Keys key) { HeldKeys.Remove(key); }
