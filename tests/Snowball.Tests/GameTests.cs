@@ -53,10 +53,13 @@ namespace Snowball.Tests
         }
 
         [Fact]
-        public void UpAndDownWrapThroughTheMenuAndEnterOpensLevelSelectForTheSelection()
+        public void EscapeEndsTheGameUpAndDownWrapThroughTheMenuAndEnterOpensLevelSelectForTheSelection()
         {
             using (var game = TestGame.Start())
             {
+                game.Press(Keys.Escape);
+                Assert.True(TestGame.Field<bool>(game, "_shouldExit"));
+
                 var menu = TestGame.Field<IList<Button>>(game.Scenes.CurrentScene, "_menu");
                 System.Func<int> selected = () => menu.IndexOf(menu.Single(b => b.ControlState == GUIControlState.Selected));
 

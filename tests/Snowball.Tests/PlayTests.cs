@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Raldavan.Game;
@@ -108,24 +109,27 @@ namespace Snowball.Tests
                 var level = TestGame.Field<Level>(scene, "_level");
                 var health = Health(scene);
                 var seen = new HashSet<EFieldType>();
+                bool sideways = false;
                 int expected = health.Health;
                 var last = TestGame.Field<Point>(scene, "_snowballTileLocation");
                 double scroll = TestGame.Field<double>(scene, "_scrollValue");
 
                 // The bottom rows are ice: the step sideways within a row is free.
                 game.Hold(Keys.Right);
-                game.Step(0.05);
+                game.Step(0.02);
                 game.Release(Keys.Right);
-                Assert.Equal(scroll - 0.05 * 2 * 192, TestGame.Field<double>(scene, "_scrollValue"), 6);
+                Assert.Equal(scroll - 0.02 * 2 * 192, TestGame.Field<double>(scene, "_scrollValue"), 6);
+                Assert.Equal(SoundState.Playing, TestGame.Field<SoundEffectInstance>(scene, "_vaporSnowSE").State);
 
                 while (health.HealthRatio > 0.6f)
                 {
-                    game.Step(0.05);
+                    game.Step(last.Y > 97 ? 0.02 : 0.05);
                     var now = TestGame.Field<Point>(scene, "_snowballTileLocation");
                     if (now != last)
                     {
                         var type = Level.TypeForField(level.FieldAt(now.X, now.Y));
                         seen.Add(type);
+                        sideways |= now.Y == last.Y;
                         expected -= type == EFieldType.Ice && now.Y == last.Y ? 0 : new[] { 1, 15, 4 }[(int)type];
                         if (type == EFieldType.Magma)
                         {
@@ -136,6 +140,7 @@ namespace Snowball.Tests
                     Assert.Equal(expected, health.Health);
                 }
                 Assert.Equal(new[] { EFieldType.Ice, EFieldType.Magma, EFieldType.Grass }, seen.OrderBy(t => t));
+                Assert.True(sideways);
                 Assert.True(health.IsAlive());
 
                 // Faster than the 2 fields a second of full health.
