@@ -312,15 +312,14 @@ namespace Snowball
             _snowballTileLocation = currentSnowballTileLocation;
 
 
-            // Both checks run in the same frame; if health runs out on the last row both end
-            // handlers run and the second one's menu and state replace the first.
+            // Health running out wins over reaching the top in the same frame: only one end
+            // handler runs.
             if (!health.IsAlive())
             {
                 HandleGameLost();
             }
-
             // Winning is reached when the scroll position passes the top of the level.
-            if (_scrollValue <= 0)
+            else if (_scrollValue <= 0)
             {
                 HandleGameWon();
             }

@@ -53,6 +53,8 @@ namespace Snowball.Tests
 
             entity.Add(new Texture2DComponent());
             world.Update(0);
+            // Destroying twice before the update removes it once.
+            world.Destroy(entity);
             world.Destroy(entity);
             world.Update(0);
             counter.Seen.Clear();

@@ -38,6 +38,9 @@ namespace Snowball.Tests
             Assert.Equal(first, Draw(random, 11, 3, 7));
             Assert.NotEqual(first, Draw(random, 12, 3, 7));
             Assert.Equal(new[] { 3, 4, 5, 6, 7 }, first.Distinct().OrderBy(v => v));
+            // Zero and negative seeds give a full spread within the range too.
+            Assert.Equal(new[] { 3, 4, 5, 6, 7 }, Draw(random, 0, 3, 7).Distinct().OrderBy(v => v));
+            Assert.Equal(new[] { 3, 4, 5, 6, 7 }, Draw(random, -11, 3, 7).Distinct().OrderBy(v => v));
             var fresh = Enumerable.Range(0, 300).Select(i => seeded.Generate(3, 7)).ToArray();
             Assert.All(fresh, v => Assert.InRange(v, 3, 7));
         }

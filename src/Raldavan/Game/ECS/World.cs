@@ -55,8 +55,11 @@ namespace Raldavan.Game.ECS
             foreach (var e in _toDestroy)
             {
                 var index = _entities.IndexOf(e);
-                // Destroying an entity that is not in the world, or destroying it twice, gives
-                // index -1 and RemoveAt throws.
+                // An entity that is not in the world, or is destroyed twice, is passed over.
+                if (index < 0)
+                {
+                    continue;
+                }
                 _entities.RemoveAt(index);
                 e.Active = false;
             }

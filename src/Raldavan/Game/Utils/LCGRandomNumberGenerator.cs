@@ -22,7 +22,8 @@ namespace Raldavan.Game.Utils
 		public int Generate(int min, int max)
 		{
 			// The state stays in [0, 2^32). For example, with x=0 the next x is 1, then 33798.
-			_x = (_a * _x + _c) % _m;
+			// A negative seed leaves a negative remainder, so _m is added before the last modulo.
+			_x = ((_a * _x + _c) % _m + _m) % _m;
 			// The state is scaled to [min,max] by rounding, so the two ends come up about half as
 			// often as the interior values.
 			int result = min + (int)Math.Round((max - min) * ((double)_x / (_m - 1)));

@@ -40,6 +40,10 @@ namespace Raldavan.Game.Utils
 		public override IFlatStorage<string> Set<T>(string key, T value)
 		{
 			var itemSerializer = GetSerializer(typeof(T));
+			if (itemSerializer == null)
+			{
+				throw new InvalidOperationException(string.Format("Serializer for type {0} not found.", typeof(T)));
+			}
 
 			var rawValue = itemSerializer.Serialize(value);
 

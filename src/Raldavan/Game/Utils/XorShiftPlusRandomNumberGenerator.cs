@@ -11,7 +11,8 @@ namespace Raldavan.Game.Utils
 	public class XorShiftPlusRandomNumberGenerator : IRandomNumberGenerator, IReadOnlyRandomNumberGenerator
 	{
 		/// <summary>
-		/// Two 64-bit words make up the 128-bit state. If both are zero, the output is always zero.
+		/// Two 64-bit words make up the 128-bit state. Both must not be zero, or the output is always
+		/// zero.
 		/// </summary>
 		private ulong[] _state;
 
@@ -63,7 +64,8 @@ namespace Raldavan.Game.Utils
 
 		public void SetRandseed(int randseed)
 		{
-			// A single int is copied into all four 32-bit parts, so both state words are equal.
+			// A single int is copied into all four 32-bit parts, so both state words are equal
+			// unless it is zero.
 			uint seed = (uint)randseed;
 			SetRandseed(seed, seed, seed, seed);
 		}
@@ -84,7 +86,9 @@ namespace Raldavan.Game.Utils
 		public void SetRandseed(ulong randseed1, ulong randseed2)
 		{
 			_state[0] = randseed1;
-			_state[1] = randseed2;
+			// An all-zero seed would give an all-zero state, so the second word takes a fixed
+			// non-zero value instead.
+			_state[1] = randseed1 == 0 && randseed2 == 0 ? 0x9E3779B97F4A7C15UL : randseed2;
 		}
 	}
 }
