@@ -41,7 +41,7 @@ namespace Snowball
             public static class Images
             {
                 public static Int32 ButtonLarge_Normal;
-                public static Int32 ButtonLarge_selected;
+                public static Int32 ButtonLarge_Selected;
             }
 
 

@@ -74,7 +74,7 @@ namespace Snowball {
 
             /// Common
             Data.Common.Images.ButtonLarge_Normal = resources.AddResource(Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("button_large_normal"));
-            Data.Common.Images.ButtonLarge_selected = resources.AddResource(Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("button_large_selected"));
+            Data.Common.Images.ButtonLarge_Selected = resources.AddResource(Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("button_large_selected"));
 
             // Fonts are shared by the menu, level select and game screens, so they sit under
             // Common.

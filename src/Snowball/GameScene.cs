@@ -19,7 +19,7 @@ namespace Snowball
         static int HEALTH_HURT_PER_MAGMA    = 15;
         static int HEALTH_HURT_PER_GRASS    = 4;
 
-        static int[] _healthDecreseForFieldType = new int[]{
+        static int[] _healthDecreaseForFieldType = new int[]{
             HEALTH_HURT_PER_ICE,
             HEALTH_HURT_PER_MAGMA,
             HEALTH_HURT_PER_GRASS,
@@ -31,7 +31,7 @@ namespace Snowball
         Entity                      _snowball;
         Animation                   _snowballForwardAnimation;
         Animation                   _snowballLeftAnimation;
-        Animation                   _snowballRightAnimaton;
+        Animation                   _snowballRightAnimation;
         Point                       _snowballTileLocation;
         World                       _world;
 
@@ -64,15 +64,15 @@ namespace Snowball
             spriteBatch.GraphicsDevice.Clear(Data.Common.Colors.Background);
             spriteBatch.Begin();
 
-            // os shifts the whole level so that the row at _scrollValue sits at the bottom edge of
-            // the screen; as _scrollValue falls to 0 the top rows come into view.
-            int os = (int)_scrollValue - Renderer.Size.Height;
+            // scrollOffset shifts the whole level so that the row at _scrollValue sits at the bottom
+            // edge of the screen; as _scrollValue falls to 0 the top rows come into view.
+            int scrollOffset = (int)_scrollValue - Renderer.Size.Height;
             for (int i = 0; i < _level.Fields.Length; ++i)
             {
                 int x = i % _level.Width;
                 int y = i / _level.Width;
 
-                Rectangle r = new Rectangle(x * _fieldSize, y * _fieldSize - os, _fieldSize, _fieldSize);
+                Rectangle r = new Rectangle(x * _fieldSize, y * _fieldSize - scrollOffset, _fieldSize, _fieldSize);
                 spriteBatch.Draw(_tiles.Texture, r, _tiles.RectAt(_level.Fields[i]), Color.White);
             }
 
@@ -92,14 +92,14 @@ namespace Snowball
             }
 
 
-            Texture2D temp = Resources.FindResource<Texture2D>(Data.Game.Images.Bar_Health);
+            Texture2D healthBar = Resources.FindResource<Texture2D>(Data.Game.Images.Bar_Health);
             var health = _snowball.Find<HealthComponent>();
             // The bar shrinks symmetrically from both sides: the source rectangle takes the centre
             // slice of the texture, and the destination keeps it horizontally centred.
-            int healthWidth = (int)(temp.Width * health.HealthRatio);
-            spriteBatch.Draw(Resources.FindResource<Texture2D>(Data.Game.Images.Bar_Health),
-                new Rectangle((Renderer.Size.Width - healthWidth) / 2, 40, healthWidth, temp.Height),
-                new Rectangle((temp.Width - healthWidth) / 2, 0, healthWidth, temp.Height), Color.White);
+            int healthWidth = (int)(healthBar.Width * health.HealthRatio);
+            spriteBatch.Draw(healthBar,
+                new Rectangle((Renderer.Size.Width - healthWidth) / 2, 40, healthWidth, healthBar.Height),
+                new Rectangle((healthBar.Width - healthWidth) / 2, 0, healthWidth, healthBar.Height), Color.White);
 
             spriteBatch.End();
 
@@ -124,7 +124,7 @@ namespace Snowball
                 Images.FindImage(Data.Game.Images.Snowball_Forward_3),
                 Images.FindImage(Data.Game.Images.Snowball_Forward_2),
             });
-            _snowballRightAnimaton      = new Animation(0.5, new Texture2DRef[]{
+            _snowballRightAnimation     = new Animation(0.5, new Texture2DRef[]{
                 Images.FindImage(Data.Game.Images.Snowball_Right_1),
                 Images.FindImage(Data.Game.Images.Snowball_Right_2),
                 Images.FindImage(Data.Game.Images.Snowball_Right_3),
@@ -208,15 +208,14 @@ namespace Snowball
             double dt           = GameState.Instance.CurrentTime.ElapsedGameTime.TotalSeconds;
             double ct           = GameState.Instance.CurrentTime.TotalGameTime.TotalSeconds;
             var health          = _snowball.Find<HealthComponent>();
-            double maxSpeed     = _fieldSize * 2;
-            // Named minSpeed but this is the extra speed added on top of maxSpeed, so the top
-            // speed is fieldSize * 6.
-            double minSpeed     = _fieldSize * 6 - maxSpeed;
-            double maxHealth    = 0.7;
+            double baseSpeed    = _fieldSize * 2;
+            // The extra speed is added on top of baseSpeed, so the top speed is fieldSize * 6.
+            double extraSpeed   = _fieldSize * 6 - baseSpeed;
+            double maxHealthLoss = 0.7;
             // Speed rises as health drops: at full health it is 2 fields/s, and it reaches 6
             // fields/s once 70% of health is lost, staying capped there. E.g. fieldSize 80 and
             // ratio 0.65 gives 160 + 320 * 0.35/0.7 = 320 px/s.
-            double speed        = maxSpeed + minSpeed * Math.Min(1.0f - health.HealthRatio, maxHealth) / maxHealth;
+            double speed        = baseSpeed + extraSpeed * Math.Min(1.0f - health.HealthRatio, maxHealthLoss) / maxHealthLoss;
 
 
             _scrollValue -= dt * speed;
@@ -228,12 +227,12 @@ namespace Snowball
                 // Lateral moves are blocked while a Move2DComponent is present, so one
                 // keypress-hold yields one step per 0.2 s tween; the tile bounds stop the ball
                 // leaving columns 0..Width-1.
-                int tile = (int)_snowball.Find<Transform2DComponent>().Location.X / (Renderer.Size.Width / _level.Width);
+                int tile = (int)_snowball.Find<Transform2DComponent>().Location.X / _fieldSize;
                 if (Keyboard.GetState().IsKeyDown(Keys.Left) && tile > 0)
                 {
                     _snowball.Add(new Move2DComponent{
                             FromLocation = _snowball.Find<Transform2DComponent>().Location,
-                            ToLocation = _snowball.Find<Transform2DComponent>().Location + new Vector2(-(Renderer.Size.Width / _level.Width), 0),
+                            ToLocation = _snowball.Find<Transform2DComponent>().Location + new Vector2(-_fieldSize, 0),
                             Duration = 0.2
                         });
 
@@ -243,11 +242,11 @@ namespace Snowball
                 {
                     _snowball.Add(new Move2DComponent{
                             FromLocation = _snowball.Find<Transform2DComponent>().Location,
-                            ToLocation = _snowball.Find<Transform2DComponent>().Location + new Vector2(Renderer.Size.Width / _level.Width, 0),
+                            ToLocation = _snowball.Find<Transform2DComponent>().Location + new Vector2(_fieldSize, 0),
                             Duration = 0.2
                         });
 
-                    _snowball.Find<AnimationComponent>().SetAnimation(_snowballRightAnimaton);
+                    _snowball.Find<AnimationComponent>().SetAnimation(_snowballRightAnimation);
                 }
                 else
                 {
@@ -290,10 +289,10 @@ namespace Snowball
                 // including sideways moves.
                 if (currentFieldType != EFieldType.Ice || currentSnowballTileLocation.Y != _snowballTileLocation.Y)
                 {
-                    // The field type's integer value indexes _healthDecreseForFieldType, so the
+                    // The field type's integer value indexes _healthDecreaseForFieldType, so the
                     // enum order must stay ice, magma, grass, then a zero-damage type; adding a
                     // type needs a matching entry or this throws.
-                    health.Hurt(_healthDecreseForFieldType[(int)currentFieldType]);
+                    health.Hurt(_healthDecreaseForFieldType[(int)currentFieldType]);
                 }
             }
             
@@ -400,8 +399,8 @@ namespace Snowball
                 GameState.Instance.FlatStorage.Set<int>(key, _levelId + 1);
             }
 
-            Texture2D nextTemp = Resources.FindResource<Texture2D>(Data.Common.Images.ButtonLarge_Normal);
-            Texture2D nextTempSelected = Resources.FindResource<Texture2D>(Data.Common.Images.ButtonLarge_selected);
+            Texture2D buttonImage = Resources.FindResource<Texture2D>(Data.Common.Images.ButtonLarge_Normal);
+            Texture2D buttonSelectedImage = Resources.FindResource<Texture2D>(Data.Common.Images.ButtonLarge_Selected);
 
             Container container = new Container();
             container.BackgroundColor = new Color(0.0f, 0.0f, 0.0f, 0.5f);
@@ -419,7 +418,7 @@ namespace Snowball
             label.TextColor = Color.White;
             label.HorizontalAlignment = ETextAlignment.Center;
             label.VerticalAlignment = ETextAlignment.Begin;
-            label.Frame = new Rectangle(0, (int)(200), Renderer.Size.Width, 200);
+            label.Frame = new Rectangle(0, 200, Renderer.Size.Width, 200);
             container.AddChild(label);
 
             Label diffLabel = new Label();
@@ -444,13 +443,13 @@ namespace Snowball
 
 
             Container buttonsContainer = new Container();
-            buttonsContainer.Frame = new Rectangle(0, 0, nextTemp.Width, nextTemp.Height * 2);
+            buttonsContainer.Frame = new Rectangle(0, 0, buttonImage.Width, buttonImage.Height * 2);
             buttonsContainer.CenterFrame(new Vector2(Renderer.Size.Width / 2, 2 * Renderer.Size.Height / 3));
             container.AddChild(buttonsContainer);
 
-            TextButton nextButton = (TextButton)new TextButton().LoadImages(nextTemp, nextTempSelected);
+            TextButton nextButton = (TextButton)new TextButton().LoadImages(buttonImage, buttonSelectedImage);
             nextButton.ControlState = GUIControlState.Selected;
-            nextButton.CenterFrame(new Vector2(nextTemp.Width / 2, nextTemp.Height / 2));
+            nextButton.CenterFrame(new Vector2(buttonImage.Width / 2, buttonImage.Height / 2));
             nextButton.Label.HorizontalAlignment = ETextAlignment.Center;
             nextButton.Label.VerticalAlignment = ETextAlignment.Center;
             nextButton.Label.Font = Resources.FindResource<SpriteFont>(Data.Common.Fonts.Normal);
@@ -460,8 +459,8 @@ namespace Snowball
             buttonsContainer.AddChild(nextButton);
 
 
-            TextButton quitButton = (TextButton)new TextButton().LoadImages(nextTemp, nextTempSelected);
-            quitButton.CenterFrame(new Vector2(nextTemp.Width / 2, 3 * nextTemp.Height / 2));
+            TextButton quitButton = (TextButton)new TextButton().LoadImages(buttonImage, buttonSelectedImage);
+            quitButton.CenterFrame(new Vector2(buttonImage.Width / 2, 3 * buttonImage.Height / 2));
             quitButton.Label.HorizontalAlignment = ETextAlignment.Center;
             quitButton.Label.VerticalAlignment = ETextAlignment.Center;
             quitButton.Label.Font = Resources.FindResource<SpriteFont>(Data.Common.Fonts.Normal);
@@ -477,8 +476,8 @@ namespace Snowball
 
         void HandleGameLost()
         {
-            Texture2D tryAgainTemp = Resources.FindResource<Texture2D>(Data.Common.Images.ButtonLarge_Normal);
-            Texture2D tryAgainTempSelected = Resources.FindResource<Texture2D>(Data.Common.Images.ButtonLarge_selected);
+            Texture2D buttonImage = Resources.FindResource<Texture2D>(Data.Common.Images.ButtonLarge_Normal);
+            Texture2D buttonSelectedImage = Resources.FindResource<Texture2D>(Data.Common.Images.ButtonLarge_Selected);
 
             Container container = new Container();
             container.BackgroundColor = new Color(0.0f, 0.0f, 0.0f, 0.5f);
@@ -488,7 +487,7 @@ namespace Snowball
                 container.Frame = new Rectangle(0, (int)(-Renderer.Size.Height * (1.0 - v)), Renderer.Size.Width, Renderer.Size.Height));
 
             Container buttonsContainer = new Container();
-            buttonsContainer.Frame = new Rectangle(0, 0, tryAgainTemp.Width, tryAgainTemp.Height * 2);
+            buttonsContainer.Frame = new Rectangle(0, 0, buttonImage.Width, buttonImage.Height * 2);
             buttonsContainer.CenterFrame(new Vector2(Renderer.Size.Width / 2, 2 * Renderer.Size.Height / 3));
             container.AddChild(buttonsContainer);
 
@@ -499,7 +498,7 @@ namespace Snowball
             diffLabel.TextColor = Color.White;
             diffLabel.HorizontalAlignment = ETextAlignment.Center;
             diffLabel.VerticalAlignment = ETextAlignment.Begin;
-            diffLabel.Frame = new Rectangle(0, (int)(200), Renderer.Size.Width, 100);
+            diffLabel.Frame = new Rectangle(0, 200, Renderer.Size.Width, 100);
             container.AddChild(diffLabel);
 
             Label levelLabel = new Label();
@@ -512,9 +511,9 @@ namespace Snowball
             container.AddChild(levelLabel);
 
 
-            TextButton tryAgainButton = (TextButton)new TextButton().LoadImages(tryAgainTemp, tryAgainTempSelected);
+            TextButton tryAgainButton = (TextButton)new TextButton().LoadImages(buttonImage, buttonSelectedImage);
             tryAgainButton.ControlState = GUIControlState.Selected;
-            tryAgainButton.CenterFrame(new Vector2(tryAgainTemp.Width / 2, tryAgainTemp.Height / 2));
+            tryAgainButton.CenterFrame(new Vector2(buttonImage.Width / 2, buttonImage.Height / 2));
             tryAgainButton.Label.HorizontalAlignment = ETextAlignment.Center;
             tryAgainButton.Label.VerticalAlignment = ETextAlignment.Center;
             tryAgainButton.Label.Font = Resources.FindResource<SpriteFont>(Data.Common.Fonts.Normal);
@@ -523,8 +522,8 @@ namespace Snowball
             tryAgainButton.Click += TryAgainButton_Click;
             buttonsContainer.AddChild(tryAgainButton);
 
-            TextButton quitButton = (TextButton)new TextButton().LoadImages(tryAgainTemp, tryAgainTempSelected);
-            quitButton.CenterFrame(new Vector2(tryAgainTemp.Width / 2, 3 * tryAgainTemp.Height / 2));
+            TextButton quitButton = (TextButton)new TextButton().LoadImages(buttonImage, buttonSelectedImage);
+            quitButton.CenterFrame(new Vector2(buttonImage.Width / 2, 3 * buttonImage.Height / 2));
             quitButton.Label.HorizontalAlignment = ETextAlignment.Center;
             quitButton.Label.VerticalAlignment = ETextAlignment.Center;
             quitButton.Label.Font = Resources.FindResource<SpriteFont>(Data.Common.Fonts.Normal);

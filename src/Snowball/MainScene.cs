@@ -43,37 +43,37 @@ namespace Snowball
         {
             _guiManager = new GUIManager(this);
 
-            ImageView iv = new ImageView();
+            ImageView title = new ImageView();
 
-            iv.LoadImage( Images.FindImage( Data.Main.Images.Title ) );
+            title.LoadImage( Images.FindImage( Data.Main.Images.Title ) );
             // The title is centred horizontally, 200 units from the top of the scene.
-            iv.CenterFrame( new Vector2( Renderer.Size.Width / 2, 200 ));
-            _guiManager.Root.AddChild( iv );
+            title.CenterFrame( new Vector2( Renderer.Size.Width / 2, 200 ));
+            _guiManager.Root.AddChild( title );
 
             //Author
-            Label l = new Label();
+            Label author = new Label();
 
-            l.Text = "@snowdev";
-            l.TextColor = new Microsoft.Xna.Framework.Color(0, 0, 0);
-            l.Font = Resources.FindResource<SpriteFont>( Data.Common.Fonts.Small );
-            l.VerticalAlignment = ETextAlignment.Center;
-            l.HorizontalAlignment = ETextAlignment.Center;
+            author.Text = "@snowdev";
+            author.TextColor = Color.Black;
+            author.Font = Resources.FindResource<SpriteFont>( Data.Common.Fonts.Small );
+            author.VerticalAlignment = ETextAlignment.Center;
+            author.HorizontalAlignment = ETextAlignment.Center;
             // The author line spans the full width of the bottom 100 units.
-            l.Frame = new Rectangle(0, Renderer.Size.Height- 100, Renderer.Size.Width, 100);
+            author.Frame = new Rectangle(0, Renderer.Size.Height- 100, Renderer.Size.Width, 100);
 
             //Menu
             _menu = new List<Button>();
-            Texture2D nt = Images.FindImage(Data.Common.Images.ButtonLarge_Normal);
-            Texture2D st = Images.FindImage(Data.Common.Images.ButtonLarge_selected);
+            Texture2D buttonImage = Images.FindImage(Data.Common.Images.ButtonLarge_Normal);
+            Texture2D buttonSelectedImage = Images.FindImage(Data.Common.Images.ButtonLarge_Selected);
             Container menu = new Container();
 
 
             // The container is three large buttons tall and sits 30 units above the bottom edge.
             // The button frames below are positioned inside it.
-            menu.Frame = new Rectangle( (Renderer.Size.Width - nt.Width) / 2, Renderer.Size.Height - nt.Height * 3 - 30,
-                                         nt.Width, nt.Height * 3);
+            menu.Frame = new Rectangle( (Renderer.Size.Width - buttonImage.Width) / 2, Renderer.Size.Height - buttonImage.Height * 3 - 30,
+                                         buttonImage.Width, buttonImage.Height * 3);
 
-            TextButton easy = (TextButton)new TextButton().LoadImages( nt,st );
+            TextButton easy = (TextButton)new TextButton().LoadImages( buttonImage,buttonSelectedImage );
             easy.CenterFrame(new Vector2(easy.Frame.Width / 2, easy.Frame.Height / 2));
             easy.Label.HorizontalAlignment = ETextAlignment.Center;
             easy.Label.VerticalAlignment = ETextAlignment.Center;
@@ -88,7 +88,7 @@ namespace Snowball
 
             menu.AddChild(easy);
 
-            TextButton serious = (TextButton)new TextButton().LoadImages(nt, st);
+            TextButton serious = (TextButton)new TextButton().LoadImages(buttonImage, buttonSelectedImage);
             // The second slot, one button height below the first.
             serious.CenterFrame( new Vector2( serious.Frame.Width / 2, easy.Frame.Height + serious.Frame.Height / 2 ) );
             serious.Label.HorizontalAlignment = ETextAlignment.Center;
@@ -100,7 +100,7 @@ namespace Snowball
 
             menu.AddChild(serious);
 
-            TextButton nomistake = (TextButton)new TextButton().LoadImages(nt, st);
+            TextButton nomistake = (TextButton)new TextButton().LoadImages(buttonImage, buttonSelectedImage);
             // The third slot, below the second.
             nomistake.CenterFrame( new Vector2( nomistake.Frame.Width / 2, easy.Frame.Height + serious.Frame.Height + nomistake.Frame.Height / 2) );
             nomistake.Label.HorizontalAlignment = ETextAlignment.Center;
@@ -117,7 +117,7 @@ namespace Snowball
             _guiManager.Root.AddChild(menu);
             // The author line is added after the menu, whose third button covers the bottom
             // 100 units, so it is drawn on top of it.
-            _guiManager.Root.AddChild( l );
+            _guiManager.Root.AddChild( author );
 
             //Add buttons to list
             _menu.Add(easy);

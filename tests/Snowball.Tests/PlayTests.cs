@@ -59,7 +59,7 @@ namespace Snowball.Tests
                 game.Release(Keys.Right);
                 game.Step(0.1);
                 Assert.Equal(192, BallX(scene));
-                Assert.Same(TestGame.Field<Animation>(scene, "_snowballRightAnimaton"), BallAnimation(scene));
+                Assert.Same(TestGame.Field<Animation>(scene, "_snowballRightAnimation"), BallAnimation(scene));
                 game.Step(0.1);
                 Assert.Equal(288, BallX(scene));
                 game.Step(0.1);
