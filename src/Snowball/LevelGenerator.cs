@@ -41,9 +41,9 @@ namespace Snowball
         {
             if (x<0 || x >= Width || y < 0 || y >= Height)
             {
-                // Outside the grid the value is -1, which TypeForField maps to Invalid, so an edge
-                // never counts as a matching neighbour.
-                return -1;
+                // Outside the grid the value is INVALID_FIELD, which TypeForField maps to Invalid,
+                // so an edge never counts as a matching neighbour.
+                return INVALID_FIELD;
             }
 
             return Fields[x + y * Width];
@@ -56,7 +56,7 @@ namespace Snowball
 
         public static EFieldType TypeForField(int field)
         {
-            if (field == -1)
+            if (field == INVALID_FIELD)
             {
                 return EFieldType.Invalid;
             }
@@ -96,12 +96,12 @@ namespace Snowball
             }
 			level.Fields = new int[level.Width * level.Height];
 
-			//Generate Grass part
+			//Generate the ice start
 			int curRow = level.Height - 1;
 			// The bottom 10 rows are filled whole, and the path starts above them.
 			for ( int i = 0 ; i < 10 ; ++i )
 			{
-				FillRow( curRow, 0, level );
+				FillRow( curRow, Level.ICE_FIELD_TYPE, level );
 				curRow--;
 			}
 
@@ -135,15 +135,14 @@ namespace Snowball
 				curRow--;
 			}
 
-			// This runs after every row is set. Here y walks columns and x walks rows. Each
-			// same-type neighbour adds its bit: for example, ice with ice above and below gets 0 +
-			// 2 + 8 = 10. Masked neighbours still map to the same type, so the order of the pass
-			// does not matter.
-			for ( int y = 0 ; y < level.Width ; ++y )
+			// This runs after every row is set. Each same-type neighbour adds its bit: for example,
+			// ice with ice above and below gets 0 + 2 + 8 = 10. Masked neighbours still map to the
+			// same type, so the order of the pass does not matter.
+			for ( int x = 0 ; x < level.Width ; ++x )
 			{
-				for (int x = 0 ; x < level.Height ; ++x )
+				for (int y = 0 ; y < level.Height ; ++y )
 				{
-					int cField = level.FieldAt(y,x);
+					int cField = level.FieldAt(x,y);
 
 					EFieldType type = Level.TypeForField(cField);
 
@@ -154,12 +153,12 @@ namespace Snowball
 
 					int val = 0;
 
-					val |= ((Level.TypeForField(level.FieldAt(y-1,x)) == type) ? LEFT : 0);
-					val |= ((Level.TypeForField(level.FieldAt(y+1,x)) == type) ? RIGHT : 0);
-					val |= ((Level.TypeForField(level.FieldAt(y,x-1)) == type) ? UP : 0);
-					val |= ((Level.TypeForField(level.FieldAt(y,x+1)) == type) ? DOWN : 0);
+					val |= ((Level.TypeForField(level.FieldAt(x-1,y)) == type) ? LEFT : 0);
+					val |= ((Level.TypeForField(level.FieldAt(x+1,y)) == type) ? RIGHT : 0);
+					val |= ((Level.TypeForField(level.FieldAt(x,y-1)) == type) ? UP : 0);
+					val |= ((Level.TypeForField(level.FieldAt(x,y+1)) == type) ? DOWN : 0);
 
-                    level.SetFieldAt(y, x, cField + val);
+                    level.SetFieldAt(x, y, cField + val);
 				}
 			}
 

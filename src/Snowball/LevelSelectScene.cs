@@ -46,7 +46,7 @@ namespace Snowball
         {
             _guiManager = new GUIManager(this);
             int w = Renderer.Size.Width;
-            int h = Renderer.Size.Height - 0;
+            int h = Renderer.Size.Height;
             // The width leaves 25 units for five 5-unit gaps and the height leaves 55 for eleven.
             // For example, a width of 800 gives bw = (800 - 25) / 4 = 193.
             int bw = (w - 25) / BUTTONS_PER_ROW;
@@ -81,8 +81,8 @@ namespace Snowball
                     // Each cell starts at 5 + (5 + cell size) times its column or row, and the
                     // button frame is fitted into that cell.
                     button.Frame = RectangleExtensions.FrameFitRatio( button.Frame,
-                                                  new Rectangle( 5 + (5 + bw) * c,
-                                                                 5 + (5 + bh) * r,
+                                                  new Rectangle( SPACING + (SPACING + bw) * c,
+                                                                 SPACING + (SPACING + bh) * r,
                                                                  bw,
                                                                  bh ) );
 

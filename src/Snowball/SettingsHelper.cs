@@ -13,13 +13,13 @@ namespace Snowball
             switch ( difficulty )
             {
                 case ELevelDifficulty.Easy:
-                    return "next_level_easy";
+                    return Data.Common.Constants.Settings_NextLevel_Easy;
 
                 case ELevelDifficulty.Serious:
-                    return "next_level_serious";
+                    return Data.Common.Constants.Settings_NextLevel_Serious;
 
                 case ELevelDifficulty.NoMistake:
-                    return "next_level_nomistake";
+                    return Data.Common.Constants.Settings_NextLevel_NoMistake;
 
                 default:
                     // Any other value throws, so a new difficulty needs a case here and in
