@@ -12,12 +12,12 @@ namespace Raldavan.Game
         /// </summary>
         public static Rectangle FrameFitRatio(this Rectangle obj, Rectangle frame)
         {
-            float nRatio  = Math.Min((float)frame.Width / (float)obj.Width, (float)frame.Height / (float)obj.Height);
+            float nRatio  = Math.Min((float)frame.Width / obj.Width, (float)frame.Height / obj.Height);
             int nFinalWidth = (int)(nRatio * obj.Width);
             int nFinalHeight = (int)(nRatio * obj.Height);
-            int w = (frame.Width - nFinalWidth) / 2;
-            int h = (frame.Height - nFinalHeight) / 2;
-            return new Rectangle(w + frame.X, h + frame.Y, nFinalWidth, nFinalHeight);
+            int offsetX = (frame.Width - nFinalWidth) / 2;
+            int offsetY = (frame.Height - nFinalHeight) / 2;
+            return new Rectangle(offsetX + frame.X, offsetY + frame.Y, nFinalWidth, nFinalHeight);
         }
 
         /// <summary>

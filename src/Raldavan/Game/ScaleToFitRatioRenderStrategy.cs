@@ -11,16 +11,16 @@ namespace Raldavan.Game
         {
             // Scale factors per axis; the smaller one keeps the whole scene visible. Example:
             // viewport 1920x1080, scene 800x600 gives 2.4 and 1.8, so 1.8 is used.
-            float nRatio = (float)viewPort.Width / (float)scene.Width;
-            float nRatioH = (float)viewPort.Height / (float)scene.Height;
+            float nRatio = (float)viewPort.Width / scene.Width;
+            float nRatioH = (float)viewPort.Height / scene.Height;
             float nFinalRatio = Math.Min(nRatio, nRatioH);
             // With factor 1.8 the frame is 1440x1080, centred at offset (240, 0). A zero scene
             // size divides by zero in float and yields infinity or NaN.
             int nFinalWidth = (int)(nFinalRatio * scene.Width);
             int nFinalHeight = (int)(nFinalRatio * scene.Height);
-            int w = (viewPort.Width - nFinalWidth) / 2;
-            int h = (viewPort.Height - nFinalHeight) / 2;
-            return new Rectangle(w, h, nFinalWidth, nFinalHeight);
+            int offsetX = (viewPort.Width - nFinalWidth) / 2;
+            int offsetY = (viewPort.Height - nFinalHeight) / 2;
+            return new Rectangle(offsetX, offsetY, nFinalWidth, nFinalHeight);
         }
     }
 }

@@ -37,15 +37,15 @@ namespace Raldavan.Game
 
         public void Draw(SpriteBatchEx spriteBatch)
         {
-            var colorDevice = spriteBatch.GraphicsDevice;
+            var graphicsDevice = spriteBatch.GraphicsDevice;
             // ToScene is drawn into its target only on the first Draw, so later changes to ToScene
             // do not show during the transition.
             if (!_isToSceneRendered)
             {
-                colorDevice.SetRenderTarget(ToSceneRenderTarget);
+                graphicsDevice.SetRenderTarget(ToSceneRenderTarget);
                 ToScene.Draw(spriteBatch);
                 // Restores the manager's own target, so the subclass's OnDraw draws there.
-                colorDevice.SetRenderTarget(SceneManager.RenderTarget);
+                graphicsDevice.SetRenderTarget(SceneManager.RenderTarget);
                 _isToSceneRendered = true;
             }
 

@@ -10,7 +10,7 @@ namespace Raldavan.Game
     public class TweenManager
     {
         private IList<Tween<double>> _tweens;
-        private double CurrentTime;
+        private double _currentTime;
 
         public TweenManager()
         {
@@ -19,35 +19,35 @@ namespace Raldavan.Game
 
         public void Update(double timePassed)
         {
-            CurrentTime += timePassed;
+            _currentTime += timePassed;
 
             // Walks backwards so RemoveAt does not shift entries that have not been visited yet.
             for (var i = _tweens.Count - 1; i >= 0; i--)
             {
-                var tweenity = _tweens[i];
+                var tween = _tweens[i];
 
                 // Catches up on every full cycle that has passed, so a large time step still fires
                 // each repeat's end value and finisher in order.
-                while (CurrentTime > tweenity.NextTime && tweenity.RepeatTimes > 0)
+                while (_currentTime > tween.NextTime && tween.RepeatTimes > 0)
                 {
-                    tweenity.StartTime = tweenity.NextTime;
-                    tweenity.NextTime = tweenity.StartTime + tweenity.Duration;
+                    tween.StartTime = tween.NextTime;
+                    tween.NextTime = tween.StartTime + tween.Duration;
                     // Each finished cycle ends at the eased value at 1 before the next cycle
                     // starts.
-                    tweenity.Position = tweenity.Easing(1);
-                    tweenity.Updater(tweenity.Position);
-                    tweenity.RepeatTimes -= 1;
-                    tweenity.Finisher(tweenity, EventArgs.Empty);
+                    tween.Position = tween.Easing(1);
+                    tween.Updater(tween.Position);
+                    tween.RepeatTimes -= 1;
+                    tween.Finisher(tween, EventArgs.Empty);
                 }
 
-                if (tweenity.RepeatTimes > 0)
+                if (tween.RepeatTimes > 0)
                 {
                     // Fraction of the current cycle; for example StartTime 2, Duration 0.5 and
-                    // CurrentTime 2.2 gives 0.4. A zero duration never gets here, since the
+                    // _currentTime 2.2 gives 0.4. A zero duration never gets here, since the
                     // catch-up loop uses up every repeat first.
-                    var position = (CurrentTime - tweenity.StartTime) / tweenity.Duration;
-                    tweenity.Position = tweenity.Easing(position);
-                    tweenity.Updater(tweenity.Position);
+                    var position = (_currentTime - tween.StartTime) / tween.Duration;
+                    tween.Position = tween.Easing(position);
+                    tween.Updater(tween.Position);
                 }
                 else
                 {
@@ -65,8 +65,8 @@ namespace Raldavan.Game
         public ITween Tween(double duration, int repeatTimes, Func<double, double> easing, Action<double> updater)
         {
             var tween = new Tween<double>(updater, easing, duration, DummyFinisher) {
-                RepeatTimes = repeatTimes, StartTime = CurrentTime };
-            tween.NextTime = CurrentTime + tween.Duration;
+                RepeatTimes = repeatTimes, StartTime = _currentTime };
+            tween.NextTime = _currentTime + tween.Duration;
             _tweens.Add(tween);
 
             return tween;
@@ -78,8 +78,8 @@ namespace Raldavan.Game
         public ITween Delay(double duration, Action<object, EventArgs> finisher)
         {
             var tween = new Tween<double>(DummyUpdater, Easing.Linear, duration, finisher) {
-                RepeatTimes = 1, StartTime = CurrentTime };
-            tween.NextTime = CurrentTime + tween.Duration;
+                RepeatTimes = 1, StartTime = _currentTime };
+            tween.NextTime = _currentTime + tween.Duration;
             _tweens.Add(tween);
 
             return tween;

@@ -15,11 +15,11 @@ namespace Raldavan.Game.GUI
 	public class Button : GUIObject
 	{
 		/// <summary>
-		/// Both arrays are indexed by (int)GUIControlState and hold 4 slots, so the enum values
-		/// must stay within 0..3.
+		/// Both arrays are indexed by (int)GUIControlState and hold a slot for each state below
+		/// MAX.
 		/// </summary>
-		private Texture2D[] _stateToImageMap = new Texture2D[4];
-		private Color[] _stateToColorMap = ArrayHelper.Create(4, Color.White);
+		private Texture2D[] _stateToImageMap = new Texture2D[(int)GUIControlState.MAX];
+		private Color[] _stateToColorMap = ArrayHelper.Create((int)GUIControlState.MAX, Color.White);
 
 		/// <summary>
 		/// Событие нажатия на кнопку.

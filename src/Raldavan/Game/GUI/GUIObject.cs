@@ -71,7 +71,7 @@ namespace Raldavan.Game.GUI
             Frame = new Rectangle((int) point.X - Frame.Width/2, (int) point.Y - Frame.Height/2, Frame.Width,
                 Frame.Height);
 
-            return (T) ((object) this);
+            return (T) this;
         }
 
         /// <summary>
