@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Snowball.Tests
 {
-    /// <summary>J4: the paged grid of levels for one difficulty.</summary>
+    /// <summary>Level select: the paged grid of levels for one difficulty.</summary>
     public class LevelSelectTests
     {
         private static IList<TextButton> Buttons(TestGame game)

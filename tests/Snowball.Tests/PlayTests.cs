@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Snowball.Tests
 {
-    /// <summary>J5-J8: playing a level, winning, losing and leaving it.</summary>
+    /// <summary>Playing a level, winning, losing and leaving it.</summary>
     public class PlayTests
     {
         private static Entity Ball(GameScene scene) { return TestGame.Field<Entity>(scene, "_snowball"); }

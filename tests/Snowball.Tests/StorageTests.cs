@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Snowball.Tests
 {
-    /// <summary>J9 and Raldavan's flat storages and serializers.</summary>
+    /// <summary>Saved progress and Raldavan's flat storages and serializers.</summary>
     public class StorageTests : IDisposable
     {
         private readonly string _folder = Directory.CreateTempSubdirectory().FullName;
