@@ -26,8 +26,7 @@ namespace Raldavan.Game.Utils
 			_x = ((_a * _x + _c) % _m + _m) % _m;
 			// The state is scaled to [min,max] by rounding, so the two ends come up about half as
 			// often as the interior values.
-			int result = min + (int)Math.Round((max - min) * ((double)_x / (_m - 1)));
-			return result;
+			return min + (int)Math.Round((max - min) * ((double)_x / (_m - 1)));
 		}
 
 		public void SetRandseed(int randseed)
